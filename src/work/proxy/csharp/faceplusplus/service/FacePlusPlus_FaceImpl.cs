@@ -8,16 +8,12 @@ using Spring.Context;
 using Spring.Context.Support;
 
 using vs.com.dalbero.pdss.mvc.util;
-using vs.com.dalbero.gdsbg.easbu.dci.ped.itf;
 using vs.com.dalbero.gdsbg.easbu.dci.ped.helper;
 using System.Threading;
 
-using vs.com.dalbero.fehi.glp.XML;
 
 using vs.com.galretro.cloud.faceplusplus.itf;
 using vs.com.galretro.cloud.faceplusplus.util;
-using vs.com.dalbero.fehi.glp.BaseClass;
-using vs.com.dalbero.ei.cmsstdsrv;
 
 using Spring.Objects;
 using Spring.Objects.Factory;

@@ -5,13 +5,7 @@ using System.Collections.Generic;
 using System.IO.Compression;
 
 using vs.com.dalbero.easbg.easbu.dci.ped.itf;
-using vs.com.dalbero.easbg.easbu.sin.ped.helper;
-using vs.com.dalbero.easbg.easbu.sin.ped.util;
-using vs.com.dalbero.ei.cmsstdsrv;
-using vs.com.dalbero.fehi.glp.BaseClass;
-using vs.com.dalbero.fehi.glp.XML;
 using vs.com.dalbero.gdsbg.easbu.dci.ped.helper;
-using vs.com.dalbero.gdsbg.easbu.dci.ped.itf;
 using vs.com.dalbero.pdss.mvc.util;
 
 namespace vs.com.galretro.cloud.faceplusplus.util
