@@ -11,7 +11,6 @@ using vs.com.dalbero.pdss.mvc.util;
 using vs.com.dalbero.gdsbg.easbu.dci.ped.helper;
 using System.Threading;
 
-
 using vs.com.galretro.cloud.faceplusplus.itf;
 using vs.com.galretro.cloud.faceplusplus.util;
 
