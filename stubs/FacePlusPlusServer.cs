@@ -1,5 +1,5 @@
 // Stand-in for the Face++ cloud's detect API (POST /facepp/v3/detect, multipart/form-data), on loopback.
-// It does no face detection: the "image" at image_url is a text file with one face a line, "left top width height".
+// It does no face detection: its "image" (image_url or image_base64) is text, one face a line, "left top width height".
 // Start: mono stubs.exe PORT API_KEY API_SECRET
 using System;
 using System.IO;
@@ -48,13 +48,12 @@ public static class FacePlusPlusServer
         status = 401;
         if (field("api_key") != key || field("api_secret") != secret) return new { error_message = "AUTHENTICATION_ERROR" };
         status = 400;
-        if (field("image_url") == "") return new { error_message = "MISSING_ARGUMENTS: image_url" };
+        string image = field("image_base64");
         object[] faces;
         try
         {
-            var uri = new Uri(field("image_url"));
-            if (!uri.IsFile && !uri.IsLoopback) throw new WebException("not on this machine");
-            faces = new WebClient().DownloadString(uri).Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(line =>
+            if (image == "") image = Convert.ToBase64String(new WebClient().DownloadData(field("image_url")));
+            faces = Encoding.UTF8.GetString(Convert.FromBase64String(image)).Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(line =>
             {
                 int[] box = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray();
                 return (object)new { face_token = Guid.NewGuid().ToString("N"), face_rectangle = new { width = box[2], top = box[1], left = box[0], height = box[3] } };

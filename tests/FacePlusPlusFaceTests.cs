@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using System.Text;
 using System.ServiceModel;
 using System.Threading;
 using System.Threading.Tasks;
@@ -42,6 +43,7 @@ namespace vs.com.galretro.cloud.faceplusplus.tests
         public void detect_answers_the_number_of_faces()
         {
             Assert.Equal("2", detect("10 20 30 40\n50 60 70 80\n"));
+            Assert.Equal("1", client.detect(null, Convert.ToBase64String(Encoding.UTF8.GetBytes("10 20 30 40\n")), null, 0, null, 0, null));
         }
 
         [Fact]

@@ -59,6 +59,8 @@ namespace vs.com.galretro.cloud.faceplusplus.service
                 rest.Fields.Add("api_key", DDSHelper.CloudFacePlusPlusLoginAccount);
                 rest.Fields.Add("api_secret", DDSHelper.CloudFacePlusPlusLoginPassword);
                 rest.Fields.Add("image_url", image_url);
+                if (image_base64 != null) rest.Fields.Add("image_base64", image_base64);
+                if (face_rectangle != null) rest.Fields.Add("face_rectangle", face_rectangle);
 
                 string sReplyMessage = WsUtil.CallRest(rest);
                 if (sReplyMessage == "#SYNC_ERROR#")
@@ -67,6 +69,7 @@ namespace vs.com.galretro.cloud.faceplusplus.service
                     return "ERROR: target URL execution is failed !";
                 }
                 DetectResult reply = JsonHelper.getInstance().Deserialize<DetectResult>(sReplyMessage);
+                if (reply.faces == null) return "ERROR: target URL execution is failed !";
                 int iFaces = reply.faces.Count;
                 string sMsg = string.Format("有 {0} 隻猴子", iFaces);
 
