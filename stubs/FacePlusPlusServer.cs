@@ -52,8 +52,7 @@ public static class FacePlusPlusServer
         object[] faces;
         try
         {
-            if (image == "") image = Convert.ToBase64String(new WebClient().DownloadData(field("image_url")));
-            faces = Encoding.UTF8.GetString(Convert.FromBase64String(image)).Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(line =>
+            faces = (image == "" ? new WebClient().DownloadString(field("image_url")) : Encoding.UTF8.GetString(Convert.FromBase64String(image))).Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(line =>
             {
                 int[] box = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray();
                 return (object)new { face_token = Guid.NewGuid().ToString("N"), face_rectangle = new { width = box[2], top = box[1], left = box[0], height = box[3] } };
