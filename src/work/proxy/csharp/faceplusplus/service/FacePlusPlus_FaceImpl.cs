@@ -113,7 +113,7 @@ namespace vs.com.galretro.cloud.faceplusplus.service
             if (DDSHelper.IDCIConfiguration == null)
             {
                 IApplicationContext ctx = ContextRegistry.GetContext();
-                DDSHelper.IDCIConfiguration = ((IObjectFactory)ctx).GetObject("IDCIConfiguration") as vs.com.dalbero.easbg.easbu.dci.ped.itf.IDCIConfiguration;
+                DDSHelper.IDCIConfiguration = ctx.GetObject("IDCIConfiguration") as vs.com.dalbero.easbg.easbu.dci.ped.itf.IDCIConfiguration;
             }
         }
         #endregion

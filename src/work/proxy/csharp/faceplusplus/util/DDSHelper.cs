@@ -23,7 +23,7 @@ namespace vs.com.galretro.cloud.faceplusplus.util
         public static string CloudFacePlusPlusLoginPassword { get { return ((Dictionary<string, object>)IDCIConfiguration.GlobalParamMap)["dds.cloud.faceplusplus.password"].ToString(); } }
         public static string CloudFacePlusPlusServerCertificateFilepath { get { return ((Dictionary<string, object>)IDCIConfiguration.GlobalParamMap)["dds.cloud.faceplusplus.server_certificate_filepath"].ToString(); } }
         public static string CloudFacePlusPlusServerAddress { get { return ((Dictionary<string, object>)IDCIConfiguration.GlobalParamMap)["dds.cloud.faceplusplus.server_endpoint"].ToString(); } }
-        public static bool IsDebug { get { return ((((Dictionary<string, object>)IDCIConfiguration.GlobalParamMap)["IsDebug"].ToString() == "1" ) ? true : false); } }
+        public static bool IsDebug { get { return ((Dictionary<string, object>)IDCIConfiguration.GlobalParamMap)["IsDebug"].ToString() == "1"; } }
 
 
         public static void Log(DCILogLevel LogLevel, string sMsg, object oValue = null)
