@@ -71,9 +71,7 @@ namespace vs.com.galretro.cloud.faceplusplus.service
                 DetectResult reply = JsonHelper.getInstance().Deserialize<DetectResult>(sReplyMessage);
                 if (reply.faces == null) return "ERROR: target URL execution is failed !";
                 int iFaces = reply.faces.Count;
-                string sMsg = string.Format("有 {0} 隻猴子", iFaces);
-
-                Console.WriteLine(sMsg);
+                Console.WriteLine("有 {0} 隻猴子", iFaces);
                 return reply.faces.Count.ToString();
             }
             finally
@@ -94,9 +92,7 @@ namespace vs.com.galretro.cloud.faceplusplus.service
                                }
             };
 
-            string strReader = JsonHelper.getInstance().Serialize(result);
-
-            return strReader;
+            return JsonHelper.getInstance().Serialize(result);
         }
 
         public string login(
